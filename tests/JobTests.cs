@@ -87,6 +87,16 @@ public class JobTests
         Assert.Equal(play, text.dictionary["menu_play"]);
         Assert.Equal("MainMenu", SceneManager.loadedScene);
         Assert.Equal(new[] { text.gameObject }, GameObject.live);
+        SceneManager.LoadScene("Boot");
+        GameObject again = new GameObject("TextInitialization");
+        again.AddComponent<TextInitialization>();
+        foreach (string message in new[] { "Awake", "OnEnable", "Start" })
+        {
+            again.SendMessage(message);
+        }
+        Assert.Same(text, TextInitialization.instance);
+        Assert.Equal("MainMenu", SceneManager.loadedScene);
+        Assert.Equal(new[] { text.gameObject }, GameObject.live);
     }
 
     [Fact]

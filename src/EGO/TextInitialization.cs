@@ -27,7 +27,7 @@ namespace EGO
         void Awake()
         {
             // A later copy keeps its own fields empty and does not load text; only the first
-            // instance fills the static reference.
+            // instance fills the static reference. Its Start only opens the main menu again.
             if (instance != null)
             {
                 return;
@@ -38,6 +38,11 @@ namespace EGO
 
         void Start()
         {
+            if (instance != this)
+            {
+                SceneManager.LoadScene("MainMenu");
+                return;
+            }
             // Kept across scene loads so the dictionary stays reachable after the main menu
             // replaces this scene.
             DontDestroyOnLoad(gameObject);
