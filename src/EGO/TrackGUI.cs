@@ -47,7 +47,7 @@ namespace EGO
             arrowUp = GameObject.Find("arrow_up");
             arrowDown = GameObject.Find("arrow_down");
             isInventoryOpen = false;
-            buttonOpenCloseInventory = GameObject.Find("OpenCloseInventory").gameObject;
+            buttonOpenCloseInventory = GameObject.Find("OpenCloseInventory");
             SetUpInventoryPosition();       // set anchor of inventory UI
             InventoryBarPosition = gameObject.transform;
         }
@@ -72,12 +72,12 @@ namespace EGO
                     gameObject.transform.parent.parent.rotation = uiCamera.transform.rotation;
                 }
 
-                gameObject.transform.parent.parent.transform.localPosition = new Vector3(0, 0, 0);
+                gameObject.transform.parent.parent.localPosition = Vector3.zero;
                 // The canvas must render in world space to be seen in VR, and is placed 850 units
                 // ahead of its parent.
                 gameObject.transform.parent.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
-                gameObject.transform.parent.transform.localRotation = new Quaternion(0, 0, 0, 0);
-                gameObject.transform.parent.transform.localPosition = new Vector3(-40f, 0, 850);
+                gameObject.transform.parent.localRotation = new Quaternion(0, 0, 0, 0);
+                gameObject.transform.parent.localPosition = new Vector3(-40f, 0, 850);
                 gameObject.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(512f, 600f);
 
                 gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, -300f, gameObject.transform.localPosition.z);
@@ -88,9 +88,9 @@ namespace EGO
                 LookDownForInventory.SetActive(false);
                 buttonOpenCloseInventory.SetActive(true);
                 gameObject.transform.parent.parent.parent = UI.transform;
-                UI.transform.position = new Vector3(0, 0, 0);
-                gameObject.transform.parent.parent.transform.localRotation = new Quaternion(0, 0, 0, 0);
-                gameObject.transform.parent.parent.transform.localPosition = new Vector3(0, 0, 0);
+                UI.transform.position = Vector3.zero;
+                gameObject.transform.parent.parent.localRotation = new Quaternion(0, 0, 0, 0);
+                gameObject.transform.parent.parent.localPosition = Vector3.zero;
             }
         }
 

@@ -37,8 +37,6 @@ namespace UnityEngine
             live.Add(this);
         }
 
-        public GameObject gameObject => this;
-
         public void SetActive(bool value) => activeSelf = value;
 
         public static GameObject Find(string name) => live.Find(g => g.activeSelf && g.name == name);
