@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of the plan, each building only its job's objects and sending what the host sends.
+// One test a job, each building only its job's objects and sending what the host sends.
 public class JobTests
 {
     private GameOptions options;

@@ -7,7 +7,7 @@ namespace SimpleJSON
 {
     public static class JSON
     {
-        public static JSONNode Parse(string aJSON) => new JSONNode(JsonDocument.Parse(aJSON).RootElement);
+        public static JSONNode Parse(string json) => new JSONNode(JsonDocument.Parse(json).RootElement);
     }
 
     public class JSONNode
@@ -16,12 +16,12 @@ namespace SimpleJSON
 
         public JSONNode(JsonElement element) => this.element = element;
 
-        public JSONNode this[string aKey] => new JSONNode(element.GetProperty(aKey));
+        public JSONNode this[string key] => new JSONNode(element.GetProperty(key));
 
-        public JSONNode this[int aIndex] => new JSONNode(element[aIndex]);
+        public JSONNode this[int index] => new JSONNode(element[index]);
 
         public int Count => element.ValueKind == JsonValueKind.Array ? element.GetArrayLength() : element.EnumerateObject().Count();
 
-        public static implicit operator string(JSONNode aNode) => aNode.element.GetString();
+        public static implicit operator string(JSONNode node) => node.element.GetString();
     }
 }
